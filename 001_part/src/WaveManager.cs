@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Runs one wave per scene: places the player, counts enemies left, and shows the end panel when
 /// the wave is won or lost.
 /// </summary>
-public class WaveManager : MonoBehaviour
+public partial class WaveManager : MonoBehaviour
 {
 
     #region Variable
@@ -119,6 +119,7 @@ public class WaveManager : MonoBehaviour
                 StartCoroutine(AllEnemiesDied());
             }
             DisplayEnemiesCountAndTimeAndCash();
+            Timer();
         }
     }
 
@@ -143,12 +144,12 @@ public class WaveManager : MonoBehaviour
         }
         isTimeRead = true;
         TimeOfWave -= Time.deltaTime;
-        TimeObj.text = "" + TimeOfWave.ToString("00");
         if (TimeOfWave <= 0)
         {
             TimeOfWave = 0;
             StartCoroutine(ActionToPerformAfterWaveOver(false));
         }
+        TimeObj.text = "" + TimeOfWave.ToString("00");
     }
 
     // Called when all enemies of current wave have died
@@ -186,6 +187,7 @@ public class WaveManager : MonoBehaviour
             }
 
             yield return new WaitForSeconds(1);
+            ShowAd();
 
             // Set only after the one-second pause, once the end result is final.
             isWaveComplete = waveStatus;

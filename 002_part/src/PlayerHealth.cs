@@ -67,7 +67,7 @@ public class PlayerHealth : MonoBehaviour {
 	public virtual void PlayerDie () {
 		// A death counts only if a WaveManager is in the scene. It ends the wave as failed.
 		if(FindObjectOfType( typeof(WaveManager) )){
-			StartCoroutine((FindObjectOfType( typeof(WaveManager) ) as WaveManager).ActionToPerformAfterWaveOver(false));
+			(FindObjectOfType( typeof(WaveManager) ) as WaveManager).CallActionToPerformFromOutside(false);
 		}
 	}
 }
