@@ -41,6 +41,15 @@ public abstract class SceneTest
         return map;
     }
 
+    // The enemies of the wave of that level die.
+    protected static void KillAll(WaveManager waves, int level)
+    {
+        foreach (Transform enemy in waves.Waves[level - 1].transform)
+        {
+            UnityEngine.Object.Destroy(enemy.gameObject);
+        }
+    }
+
     protected static Animator Animator(string name)
     {
         return GameObject.Find(name).GetComponent<Animator>();

@@ -4,14 +4,6 @@ using Xunit;
 
 public class WonWaveTests : SceneTest
 {
-    private static void KillAll(WaveManager waves, int level)
-    {
-        foreach (Transform enemy in waves.Waves[level - 1].transform)
-        {
-            Object.Destroy(enemy.gameObject);
-        }
-    }
-
     [Fact]
     public void TheLastEnemyDestroyedWinsTheWave()
     {
@@ -67,10 +59,7 @@ public class ObjectiveWaveTests : SceneTest
         WaveManager.isWaveComplete = true;
         Scenes.Map map = Map(1);
         map.waves.isObjectiveBased[0] = true;
-        foreach (Transform enemy in map.waves.Waves[0].transform)
-        {
-            Object.Destroy(enemy.gameObject);
-        }
+        KillAll(map.waves, 1);
         Run(3f);
         Assert.True(map.waves.player.activeSelf);
         Assert.False(map.end.enabled);

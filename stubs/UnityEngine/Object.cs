@@ -119,11 +119,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
 
-        public override string name
-        {
-            get => gameObject.name;
-            set => gameObject.name = value;
-        }
+        public override string name => gameObject.name;
 
         public T GetComponent<T>()
         {
