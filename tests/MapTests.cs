@@ -36,10 +36,10 @@ public class PlayerHealthTests : SceneTest
     }
 
     [Fact]
-    public void HealthBelowZeroLosesTheWave()
+    public void HealthAtZeroLosesTheWave()
     {
         WaveManager.isWaveComplete = true;
-        map.health.Damage(100);
+        map.health.Damage(99);
         Assert.True(map.health.controls.activeSelf);
         map.health.Damage(1);
         Assert.False(map.health.controls.activeSelf);

@@ -30,9 +30,8 @@ public class PlayerHealth : MonoBehaviour {
 			StartCoroutine(BloodSplash());
 		}
 	
-		// This check runs even when hits are ignored. Death needs health below zero, so exactly 0
-		// still leaves the player alive.
-		if (health < 0) {
+		// This check runs even when hits are ignored. Death comes at zero health or below.
+		if (health <= 0) {
 			controls.SetActive(false);
 			HealthText.text  = "0";
 			PlayerDie();
@@ -44,6 +43,7 @@ public class PlayerHealth : MonoBehaviour {
 		Debug.Log("b: " + health);
 		// Always restores full health: 100, not an amount added to the current value.
 		health = 100;
+		HealthText.text  = health.ToString();
 		Debug.Log("a: " + health);
 	}
 	
