@@ -18,7 +18,7 @@ public static class Scenes
     {
         public WaveManager waves;
         public PlayerHealth health;
-        public active turret;
+        public Active turret;
         public Medicine medicine;
         public Hud hud;
         public WeaponChange gunButton;
@@ -122,7 +122,7 @@ public static class Scenes
         map.health.controls = waves.controls;
         map.health.HealthText = Label("Health", hud, "100");
 
-        map.turret = Make<active>("Turret", null);
+        map.turret = Make<Active>("Turret", null);
         map.turret.transform.position = new Vector3(0, 0, 20);
         map.turret.target = waves.player;
         map.turret.Range = 15;

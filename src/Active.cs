@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Turns toward the target while it is within Range and casts a ray at it.
 /// </summary>
-public class active : MonoBehaviour
+public class Active : MonoBehaviour
 {
     public GameObject target;
     public int Range;
