@@ -11,7 +11,6 @@ public class Active : MonoBehaviour
     public bool isRayhit;
     public GameObject ball;
     RaycastHit hit;
-    RaycastHit hitt;
     /// <summary>
     /// Only colliders on layer 8 are hit by the ray.
     /// </summary>
@@ -38,10 +37,10 @@ public class Active : MonoBehaviour
     {
         Vector3 targetDir = target.transform.position - (transform.position);
         // The ray reaches 1000 units whatever Range is.
-        if (Physics.Raycast(transform.position, targetDir, out hitt, 1000, layerMask))
+        if (Physics.Raycast(transform.position, targetDir, out hit, 1000, layerMask))
         {
             Debug.DrawRay(transform.position, targetDir);
-            if (hitt.collider.gameObject.tag == "Player")
+            if (hit.collider.gameObject.tag == "Player")
             {
                 StartCoroutine(WaitForRayCast());
                 Debug.Log("Active Hit");
