@@ -12,7 +12,7 @@ public class Medicine : MonoBehaviour {
 	
 	public virtual void  OnTriggerEnter ( Collider other ) {
 		 if (other.gameObject.tag ==  "Player") {
-		 	((PlayerHealth) other.gameObject.GetComponent(typeof(PlayerHealth))).Medicine();
+		 	other.gameObject.GetComponent<PlayerHealth>().Medicine();
 		 	StartCoroutine(PlaySound());
 		 }
 	}

@@ -49,7 +49,7 @@ public class PauseMenuController : MonoBehaviour {
 	public virtual void Resume () {
 		Debug.Log("Resume");
 		SetObjects(true);
-		(( this.GetComponent(typeof(PauseMenuController))) as PauseMenuController).enabled = false;
+		this.GetComponent<PauseMenuController>().enabled = false;
 		Time.timeScale = 1;
 	}
 }

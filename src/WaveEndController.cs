@@ -35,7 +35,7 @@ public class WaveEndController : MonoBehaviour {
 		btn_quit.SetActive(false);
 		WaveNum = WaveManager.WaveNum;
 		// This is the last wave index, not the count: 5 waves give 4.
-		TotalWaves = (WaveManagerObj.gameObject.GetComponent(typeof(WaveManager)) as WaveManager).Waves.Length	-	1;
+		TotalWaves = WaveManagerObj.gameObject.GetComponent<WaveManager>().Waves.Length	-	1;
 		AddCashAfterLevel();		
 		Updates();
 	}
