@@ -66,8 +66,8 @@ public class PlayerHealth : MonoBehaviour {
 	
 	public virtual void PlayerDie () {
 		// A death counts only if a WaveManager is in the scene. It ends the wave as failed.
-		if(FindObjectOfType( typeof(WaveManager) )){
-			(FindObjectOfType( typeof(WaveManager) ) as WaveManager).CallActionToPerformFromOutside(false);
+		if(FindObjectOfType<WaveManager>()){
+			FindObjectOfType<WaveManager>().CallActionToPerformFromOutside(false);
 		}
 	}
 }

@@ -133,7 +133,7 @@ public class WaveEndController : MonoBehaviour {
 	}
 	
 	public virtual void Next () {
-		if(FindObjectOfType( typeof(WaveManager) ))
+		if(FindObjectOfType<WaveManager>())
 		if(WaveNum	<=	TotalWaves){
 			PlayerPrefs.SetInt("CurrentLevel", WaveNum+1);
 			loading.SetActive(true);

@@ -1,5 +1,4 @@
 // A stand-in for the Unity engine: objects, components and behaviours of the one loaded scene.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,10 +31,10 @@ namespace UnityEngine
         }
 
         // A component of an active object.
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
             return SceneManager.objects.Where(go => go.activeInHierarchy)
-                .SelectMany(go => go.components).FirstOrDefault(type.IsInstanceOfType);
+                .SelectMany(go => go.components).OfType<T>().FirstOrDefault();
         }
     }
 
