@@ -144,8 +144,7 @@ public class WaveEndController : MonoBehaviour {
 	}
 	
 	public virtual void UnlockNextMap(){
-		int num;
-		num	=	PlayerPrefs.GetInt("CurrentLevel")+1;
+		int num	=	PlayerPrefs.GetInt("CurrentLevel")+1;
 		// With CurrentLevel 3, this sets "Map_4_Available" to 1.
 		PlayerPrefs.SetInt("Map_" + num	+	"_Available", 1);
 	}

@@ -73,10 +73,9 @@ public class WeaponChange : MonoBehaviour
 
     private void ChangeSprite(int num)
     {
-        SpriteState temp;
-        temp = new SpriteState();
-        temp.pressedSprite = Hud.GetComponent<Hud>().itemMenuGos[num].GetComponent<Image>().sprite;
-        GetComponent<Button>().spriteState = temp;
+        SpriteState spriteState = new SpriteState();
+        spriteState.pressedSprite = Hud.GetComponent<Hud>().itemMenuGos[num].GetComponent<Image>().sprite;
+        GetComponent<Button>().spriteState = spriteState;
     }
 
     public void Update()
